@@ -1,0 +1,95 @@
+using System;
+using System.Xml;
+
+namespace DorteNor.Mirror.Data
+{
+	/// <summary>
+	/// 構成を保持するクラスです。
+	/// </summary>
+	public class Config : Data
+	{
+		#region 変数
+		private ConfigCollection belongConfigs;
+		private Target target;
+		private Option option;
+		#endregion
+
+		#region constructor
+		/// <summary>
+		/// A Config is only built from an existing node, so InitXml here only runs if a subclass
+		/// passes arguments.
+		/// </summary>
+		internal Config(XmlNode node, ConfigCollection belongConfigs)
+			: base(node, new object[]{ belongConfigs }) { }
+		#endregion
+
+		protected override void InitXml(object[] args)
+		{
+			this.AppendAttribute(Constants.ConfigName, args[0]);
+			this.AppendChildNode((new Target()).GetXml());
+			this.AppendChildNode((new Option()).GetXml());
+		}
+
+		#region Initialize
+		/// <summary>
+		/// Target and Option must already exist as children of the node; a missing child gives Init
+		/// a null node.
+		/// </summary>
+		protected override void Init(object[] args)
+		{
+			this.belongConfigs = (ConfigCollection)args[0];
+			this.target = 
+				new Target((XmlNode)node[Constants.Target]);
+			this.option =
+				new Option((XmlNode)node[Constants.Option]);
+
+			this.target.Change += new EventHandler(Data_Changed);
+			this.option.Change += new EventHandler(Data_Changed);
+		}
+		#endregion
+
+		#region public プロパティ
+		public string ConfigName
+		{
+			get
+			{
+				return ((XmlNode)node.Attributes[Constants.ConfigName]).Value;
+			}
+			// Rekeys the owning collection before the attribute changes, because ReName looks the
+			// entry up by its old name.
+			set
+			{
+				this.belongConfigs.ReName(((XmlNode)node.Attributes[Constants.ConfigName]).Value, value);
+				((XmlNode)node.Attributes[Constants.ConfigName]).Value = value;
+				callEvent();
+			}
+		}
+
+		public Target Target
+		{
+			get { return this.target; }
+			set 
+			{
+				// Swaps the XML child first so the saved document follows the new object. The old
+				// Target keeps its handler.
+				this.ReplaceChildNode(value, this.target);
+				this.target = value;
+				this.target.Change += new EventHandler(Data_Changed);
+				callEvent();
+			}
+		}
+
+		public Option Option
+		{
+			get { return this.option; }
+		}
+		#endregion
+
+		protected override string GetType()
+		{
+			return "Config";
+		}
+	}
+
+
+}

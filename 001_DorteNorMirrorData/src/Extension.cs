@@ -1,0 +1,46 @@
+using System;
+using System.Xml;
+
+namespace DorteNor.Mirror.Data
+{
+	/// <summary>
+	/// A single excluded extension, stored as the ExcludedExtension attribute on its own element.
+	/// </summary>
+	public class Extension : Data
+	{
+		internal Folder parentFolder;
+
+		#region constructor
+		internal Extension(XmlNode node, Folder parentFolder)
+			: base(node, new object[] { parentFolder }) { }
+		#endregion
+
+		#region 初期化
+		protected override void InitXml(object[] args)
+		{
+			this.AppendAttribute(Constants.ExcludedExtension, args[0]);
+		}
+
+
+		protected override void Init(object[] args)
+		{
+			this.parentFolder = (Folder)args[0];
+		}
+		#endregion
+
+		#region to String
+		/// <summary>
+		/// Also serves as the key in its collection.
+		/// </summary>
+		public override string ToString()
+		{
+			return ((XmlNode)node.Attributes[Constants.ExcludedExtension]).Value;
+		}
+		#endregion
+
+		protected override string GetType()
+		{
+			return "ExcludedExtension";
+		}
+	}
+}

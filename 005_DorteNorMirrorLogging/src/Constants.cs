@@ -1,0 +1,18 @@
+namespace DorteNor.Mirror.Logging
+{
+	/// <summary>
+	/// ミラーの定数に関するデフォルト値をまとめたクラスです
+	/// </summary>
+	internal class Constants
+	{
+		// 動作
+		internal const string CopyOperation		= "複写";
+		/// <summary>
+		/// These duplicate the labels set in LogOperation, so a label changed in one place must
+		/// also change here.
+		/// </summary>
+		internal const string MakeOperation		= "作成";
+		internal const string RemoveOperation	= "削除";
+		internal const string NoneOperation		= "維持";
+	}
+}
