@@ -16,11 +16,19 @@ namespace DorteNor.Mirror.Data
 
 		#region constructor
 		/// <summary>
-		/// A Config is only built from an existing node, so InitXml here only runs if a subclass
-		/// passes arguments.
+		/// Wraps an existing node; the configName constructor below builds a new one through
+		/// InitXml.
 		/// </summary>
 		internal Config(XmlNode node, ConfigCollection belongConfigs)
 			: base(node, new object[]{ belongConfigs }) { }
+
+		/// <summary>
+		/// 設定名を渡して、新しい構成を作成します。
+		/// 所属するコレクションは、ファイルから読み込まれた構成にだけ設定されます。
+		/// </summary>
+		/// <param name="configName">設定名</param>
+		public Config(string configName)
+			: base(new object[] { configName }, new object[] { null }) { }
 		#endregion
 
 		protected override void InitXml(object[] args)

@@ -13,6 +13,14 @@ namespace DorteNor.Mirror.Data
 		#region constructor
 		internal Extension(XmlNode node, Folder parentFolder)
 			: base(node, new object[] { parentFolder }) { }
+
+		/// <summary>
+		/// 拡張子を渡して、新しい除外拡張子を作成します。
+		/// 親フォルダはコレクションに追加したときに設定されます。
+		/// </summary>
+		/// <param name="extension">拡張子（ドットなし）</param>
+		public Extension(string extension)
+			: base(new object[] { extension }, new object[] { null }) { }
 		#endregion
 
 		#region 初期化

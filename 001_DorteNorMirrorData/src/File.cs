@@ -17,6 +17,14 @@ namespace DorteNor.Mirror.Data
         public File(string fileName) : this(fileName, false) { }
 
         /// <summary>
+        /// ファイル名とチェック状態を渡して、新しいインスタンスを作成します。
+        /// </summary>
+        /// <param name="fileName">ファイル名</param>
+        /// <param name="isChecked">チェックされているかどうか</param>
+        public File(string fileName, bool isChecked)
+            : base(new object[] { fileName, isChecked }, new object[] { null }) { }
+
+        /// <summary>
         /// XmlNodeを渡して、新しいインスタンスを作成します。
         /// </summary>
         /// <param name="node">除外ファイルのはいったXmlNode</param>

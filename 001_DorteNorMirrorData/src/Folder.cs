@@ -16,6 +16,19 @@ namespace DorteNor.Mirror.Data
 
 		#region constructor
 		internal Folder(XmlNode node, Folder parentNode) : base(node, new object[] { parentNode }) { }
+
+		/// <summary>
+		/// 名前を持たない新しい除外フォルダを作成します。
+		/// </summary>
+		internal Folder() : this("") { }
+
+		/// <summary>
+		/// フォルダ名を渡して、チェックされていない新しい除外フォルダを作成します。
+		/// 親フォルダはコレクションに追加したときに設定されます。
+		/// </summary>
+		/// <param name="folderName">フォルダ名</param>
+		public Folder(string folderName)
+			: base(new object[] { folderName, false }, new object[] { null }) { }
 		#endregion
 
 		#region 初期化

@@ -29,8 +29,6 @@ namespace DorteNor.Mirror.Data
         {
             this.AppendAttribute(Constants.FromFolder, args[0]);
             this.AppendAttribute(Constants.ToFolder, args[1]);
-            // Folder shows no parameterless constructor, so new XML needs a Folder built by other
-            // means.
             this.AppendChildNode((new Folder()).GetXml());
         }
 

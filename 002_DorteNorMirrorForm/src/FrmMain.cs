@@ -905,6 +905,9 @@ namespace DorteNor.Mirror.Form
 				// shuts down.
 				this.nicTaskTray.Visible = false;
 				this.Hide();
+				// Application.Exit raises Closing too, so the hide-to-tray handler is removed
+				// first or it would cancel the exit.
+				this.Closing -= new System.ComponentModel.CancelEventHandler(this.frmMain_Closing);
 				
 				if (Scheduler.IsRunning)
 				{

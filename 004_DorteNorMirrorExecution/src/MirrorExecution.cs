@@ -297,7 +297,7 @@ namespace DorteNor.Mirror.Execution
 			{
 				// Excluded file names and extensions are likewise neither copied nor deleted on
 				// the destination side.
-				if (!excludedFolder.Files.Contains(toFileInfo.Name) && !excludedFolder.Extensions.Contains(toFileInfo.Extension) && !File.Exists(fromFolder.FullName + Path.DirectorySeparatorChar + toFileInfo.Name))
+				if (!excludedFolder.Files.Contains(toFileInfo.Name) && !excludedFolder.Extensions.Contains(toFileInfo.Extension) && !System.IO.File.Exists(fromFolder.FullName + Path.DirectorySeparatorChar + toFileInfo.Name))
 				{
 					this.RemoveFile(toFileInfo, logList, indent + 2);
 				}
@@ -345,7 +345,7 @@ namespace DorteNor.Mirror.Execution
 			// ミラー先フォルダ内のファイル削除
 			foreach (FileInfo toFileInfo in toFolder.GetFiles())
 			{
-				if (!File.Exists(fromFolder.FullName + Path.DirectorySeparatorChar + toFileInfo.Name))
+				if (!System.IO.File.Exists(fromFolder.FullName + Path.DirectorySeparatorChar + toFileInfo.Name))
 				{
 					this.RemoveFile(toFileInfo, logList, indent + 2);
 				}
