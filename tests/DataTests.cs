@@ -1,3 +1,4 @@
+using System;
 using DorteNor.Mirror.Data;
 using Xunit;
 
@@ -41,6 +42,70 @@ namespace DorteNor.Mirror.Tests
 			Assert.Same(loadedRoot, loadedRoot.Folders["sub"].ParentFolder);
 			Assert.True(loadedRoot.Folders["sub"].Files["secret.txt"].Checked);
 			Assert.Equal("log", loadedRoot.Extensions["log"].ToString());
+		}
+
+		/// <summary>
+		/// 空になった未チェックのフォルダは親から外れ、チェックされたフォルダは残る。
+		/// </summary>
+		[Fact]
+		public void EmptiedFolderLeavesParentUnlessChecked()
+		{
+			MirrorData mirrorData = new MirrorData();
+			Folder root = TestFolder.AddConfig(mirrorData, "a", "/from", "/to").Target.ExcludedFolder;
+			root.Folders.Add("plain", new Folder("plain"));
+			root.Folders["plain"].Files.Add("x.txt", new File("x.txt", true));
+			root.Folders.Add("checked", new Folder("checked"));
+			root.Folders["checked"].Checked = true;
+			root.Folders["checked"].Files.Add("x.txt", new File("x.txt", true));
+
+			root.Folders["plain"].Files.Remove("x.txt");
+			root.Folders["checked"].Files.Remove("x.txt");
+
+			Assert.False(root.Folders.Contains("plain"));
+			Assert.True(root.Folders.Contains("checked"));
+		}
+
+		/// <summary>
+		/// 名前の変更は新しい名前で引けるようにし、既にある名前への変更は元の名前を残す。
+		/// </summary>
+		[Fact]
+		public void RenamedSettingIsKeptUnderNewName()
+		{
+			MirrorData mirrorData = new MirrorData();
+			TestFolder.AddConfig(mirrorData, "a", "/from", "/to");
+			TestFolder.AddConfig(mirrorData, "b", "/from", "/to");
+			// 画面と同じく、読み込み直した設定（所属コレクションを持つ）で名前を変える
+			MirrorData clone = mirrorData.Clone();
+
+			clone.Configs["a"].ConfigName = "c";
+			Assert.Throws<ArgumentException>(() => clone.Configs["b"].ConfigName = "c");
+
+			Assert.False(clone.Configs.Contains("a"));
+			Assert.Equal("c", clone.Configs["c"].ConfigName);
+			Assert.Equal("b", clone.Configs["b"].ConfigName);
+		}
+
+		/// <summary>
+		/// 追加と削除は、コレクションと保存されるXMLの両方に反映される。
+		/// </summary>
+		[Fact]
+		public void RemoveAndAddKeepCollectionAndXmlInStep()
+		{
+			TestFolder folder = new TestFolder();
+			MirrorData mirrorData = folder.LoadEmptySettings("mirror.xml");
+			TestFolder.AddConfig(mirrorData, "a", "/from", "/to");
+			TestFolder.AddConfig(mirrorData, "b", "/from", "/to");
+			mirrorData.Configs.Remove("a");
+			TestFolder.AddConfig(mirrorData, "c", "/from", "/to");
+
+			MirrorXml.SaveData(folder.PathOf("mirror.xml"), mirrorData);
+			MirrorData loaded = MirrorXml.LoadData(folder.PathOf("mirror.xml"));
+
+			Assert.Equal(2, mirrorData.Configs.Count);
+			Assert.Equal(2, loaded.Configs.Count);
+			Assert.False(loaded.Configs.Contains("a"));
+			Assert.True(loaded.Configs.Contains("b"));
+			Assert.True(loaded.Configs.Contains("c"));
 		}
 	}
 }

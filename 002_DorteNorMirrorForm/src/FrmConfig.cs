@@ -527,7 +527,11 @@ namespace DorteNor.Mirror.Form {
         /// <returns>反映されたかどうか</returns>
         private bool SetConfigName(string configName){
             // The argument is ignored; the text box is read again, so callers must have updated it
-            // first.
+            // first. A name already taken is left for ValidateConfigName to report on OK, since the
+            // rename would throw out of the LostFocus handler.
+            if(this.mirrorData.Configs.Contains(this.txtConfigName.Text)){
+                return false;
+            }
             this.config.ConfigName = this.txtConfigName.Text;
             this.Text = this.txtConfigName.Text;
             return true;
