@@ -276,7 +276,7 @@ namespace DorteNor.Mirror.Execution
 			// ミラー元フォルダ内のファイルコピー
 			foreach (FileInfo toFileInfo in fromFolder.GetFiles())
 			{
-				if (!excludedFolder.Files.Contains(toFileInfo.Name) && !excludedFolder.Extensions.Contains(toFileInfo.Extension))
+				if (!excludedFolder.Files.Contains(toFileInfo.Name) && !excludedFolder.Extensions.Contains(toFileInfo.Extension.TrimStart('.')))
 				{
 					this.CopyFile(toFileInfo, toFolderPath + Path.DirectorySeparatorChar + toFileInfo.Name, logList, indent + 2);
 				}
@@ -297,7 +297,7 @@ namespace DorteNor.Mirror.Execution
 			{
 				// Excluded file names and extensions are likewise neither copied nor deleted on
 				// the destination side.
-				if (!excludedFolder.Files.Contains(toFileInfo.Name) && !excludedFolder.Extensions.Contains(toFileInfo.Extension) && !System.IO.File.Exists(fromFolder.FullName + Path.DirectorySeparatorChar + toFileInfo.Name))
+				if (!excludedFolder.Files.Contains(toFileInfo.Name) && !excludedFolder.Extensions.Contains(toFileInfo.Extension.TrimStart('.')) && !System.IO.File.Exists(fromFolder.FullName + Path.DirectorySeparatorChar + toFileInfo.Name))
 				{
 					this.RemoveFile(toFileInfo, logList, indent + 2);
 				}
