@@ -107,5 +107,60 @@ namespace DorteNor.Mirror.Tests
 			Assert.True(loaded.Configs.Contains("b"));
 			Assert.True(loaded.Configs.Contains("c"));
 		}
+
+		/// <summary>
+		/// 複製は未保存の変更があることを引き継ぎ、複製への変更は元のデータに及ばず、
+		/// 元のデータを保存した後でも複製を保存できる。
+		/// </summary>
+		[Fact]
+		public void CloneIsEditedAloneAndSavedAfterOriginal()
+		{
+			TestFolder folder = new TestFolder();
+			MirrorData mirrorData = folder.LoadEmptySettings("mirror.xml");
+			TestFolder.AddConfig(mirrorData, "a", "/from", "/to");
+			Assert.False(mirrorData.Clone().IsNew);
+			MirrorXml.SaveData(folder.PathOf("mirror.xml"), mirrorData);
+
+			MirrorData clone = mirrorData.Clone();
+			clone.Configs["a"].ConfigName = "b";
+			clone.Configs["b"].Target.ToFolder = "/other";
+			MirrorXml.SaveData(folder.PathOf("mirror.xml"), clone);
+
+			Assert.Equal("a", mirrorData.Configs["a"].ConfigName);
+			Assert.Equal("/to", mirrorData.Configs["a"].Target.ToFolder);
+			Assert.Equal("/other", MirrorXml.LoadData(folder.PathOf("mirror.xml")).Configs["b"].Target.ToFolder);
+		}
+
+		/// <summary>
+		/// 差し替えたスケジュールは保存され、その後の変更も未保存の変更として数えられる。
+		/// </summary>
+		[Fact]
+		public void ReplacedScheduleIsSavedAndTracked()
+		{
+			TestFolder folder = new TestFolder();
+			MirrorData mirrorData = folder.LoadEmptySettings("mirror.xml");
+			MirrorData other = new MirrorData();
+			other.Schedule.Interval = 5;
+
+			mirrorData.Schedule = other.Schedule;
+			MirrorXml.SaveData(folder.PathOf("mirror.xml"), mirrorData);
+			mirrorData.Schedule.Interval = 6;
+
+			Assert.Equal(5, MirrorXml.LoadData(folder.PathOf("mirror.xml")).Schedule.Interval);
+			Assert.False(mirrorData.IsNew);
+		}
+
+		/// <summary>
+		/// 誰も変更を待っていないコレクションにも追加できる。
+		/// </summary>
+		[Fact]
+		public void UnlistenedCollectionTakesAdditions()
+		{
+			ExtensionCollection extensions = new ExtensionCollection();
+
+			extensions.Add("log", new Extension("log"));
+
+			Assert.True(extensions.Contains("log"));
+		}
 	}
 }

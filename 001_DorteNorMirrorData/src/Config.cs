@@ -78,9 +78,10 @@ namespace DorteNor.Mirror.Data
 			get { return this.target; }
 			set 
 			{
-				// Swaps the XML child first so the saved document follows the new object. The old
-				// Target keeps its handler.
+				// Swaps the XML child first so the saved document follows the new object, and stops
+				// listening to the old Target.
 				this.ReplaceChildNode(value, this.target);
+				this.target.Change -= new EventHandler(Data_Changed);
 				this.target = value;
 				this.target.Change += new EventHandler(Data_Changed);
 				callEvent();

@@ -31,9 +31,6 @@ namespace DorteNor.Mirror.Data
 			foreach (XmlNode cn in this.node.ChildNodes)
 			{
 				Config config = new Config(cn, this);
-				// Set subscribes Data_Changed too, so each Config is attached twice and a single
-				// change fires twice.
-				config.Change += new EventHandler(Data_Changed);
 				this.Set(config.ConfigName, config);
 			}
 		}

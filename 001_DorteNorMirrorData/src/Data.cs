@@ -148,12 +148,14 @@ namespace DorteNor.Mirror.Data
 		}
 
 		/// <summary>
-		/// Raises Change with no null check, so a change made after construction on an object
-		/// nobody listens to throws.
+		/// Raises Change when something listens to this object.
 		/// </summary>
 		private void CallEventOn()
 		{
-			this.onChange(this, new EventArgs());
+			if (this.onChange != null)
+			{
+				this.onChange(this, new EventArgs());
+			}
 		}
 
 		private void CallEventOff()

@@ -59,12 +59,14 @@ namespace DorteNor.Mirror.Data
 		}
 
 		/// <summary>
-		/// An unknown name makes this[name] return null, and GetXml then fails on it.
+		/// An unknown name makes this[name] return null, and GetXml then fails on it. The removed
+		/// data is no longer listened to.
 		/// </summary>
 		public void Remove(string name)
 		{
 			Data data = this[name];
 			dataHash.Remove(name);
+			data.Change -= new EventHandler(Data_Changed);
 			this.node.RemoveChild(data.GetXml());
 			callEvent();
 		}

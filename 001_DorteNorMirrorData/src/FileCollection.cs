@@ -17,8 +17,8 @@ namespace DorteNor.Mirror.Data
 
 		#region 初期化メソッド
 		/// <summary>
-		/// Loaded files are subscribed here and again inside the base Set, so each change reaches
-		/// this collection twice.
+		/// Loaded files are subscribed inside the base Set, so each change reaches this collection
+		/// once.
 		/// </summary>
 		protected override void Init(object[] args)
 		{
@@ -26,7 +26,6 @@ namespace DorteNor.Mirror.Data
 			foreach (XmlNode fn in this.node.ChildNodes)
 			{
 				File file = new File(fn, this.parentFolder);
-				file.Change += new EventHandler(Data_Changed);
 				this.Set(file.FileName, file);
 			}
 		}

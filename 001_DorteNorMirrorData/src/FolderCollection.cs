@@ -25,7 +25,6 @@ namespace DorteNor.Mirror.Data
 			foreach (XmlNode fn in this.node.ChildNodes)
 			{
 				Folder folder = new Folder(fn, this.parentFolder);
-				folder.Change += new EventHandler(Data_Changed);
 				this.Set(folder.FolderName, folder);
 			}
 		}
@@ -53,7 +52,7 @@ namespace DorteNor.Mirror.Data
 
 		/// <summary>
 		/// Each loaded folder gets its parent folder set again here. The handler is subscribed
-		/// twice, once in Init and once in the base Set.
+		/// once, in the base Set.
 		/// </summary>
 		protected new void Set(string name, Data data)
 		{

@@ -53,7 +53,12 @@ namespace DorteNor.Mirror.Data
 
 			set
 			{
+				// Swaps the XML child so the saved document follows the new schedule, and listens
+				// to it instead of the old one.
+				this.ReplaceChildNode(value, this.schedule);
+				this.schedule.Change -= new EventHandler(Data_Changed);
 				this.schedule = value;
+				this.schedule.Change += new EventHandler(Data_Changed);
 			}
 		}
 		#endregion
@@ -74,11 +79,14 @@ namespace DorteNor.Mirror.Data
 		}
 
 		/// <summary>
-		/// Wraps the same XmlNode, so the clone and the original share and edit one tree.
+		/// Wraps a deep copy of the XmlNode, so edits to the clone leave the original as it was.
+		/// The clone keeps the original's unsaved changes flag.
 		/// </summary>
 		public MirrorData Clone()
 		{
-			return new MirrorData(this.GetXml());
+			MirrorData clone = new MirrorData(this.GetXml().CloneNode(true));
+			clone.isNew = this.isNew;
+			return clone;
 		}
 	}
 }

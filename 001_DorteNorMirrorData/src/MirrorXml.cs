@@ -43,8 +43,9 @@ namespace DorteNor.Mirror.Data
         public static void SaveData(string fileName, MirrorData mirrorData)
         {
             XmlDocument rootDoc = Data.rootDoc;
-            // AppendChild throws if the document already has a root element, such as after
-            // LoadData.
+            // The document holds one root element, so whatever it held before, such as the data
+            // last loaded or saved, is removed first.
+            rootDoc.RemoveAll();
             rootDoc.AppendChild(mirrorData.GetXml());
             rootDoc.Save(fileName);
             // Resets the flag after a save, using the same value a freshly built object starts

@@ -84,9 +84,10 @@ namespace DorteNor.Mirror.Data
 		{
 			set 
 			{
-				// Replaces the XML child so saving writes the new folder. The old folder still
-				// holds its subscription.
+				// Replaces the XML child so saving writes the new folder, and stops listening to
+				// the old one.
 				this.ReplaceChildNode(value, this.excludedFolder);
+				this.excludedFolder.Change -= new EventHandler(Data_Changed);
 				this.excludedFolder = value;
 				this.excludedFolder.Change += new EventHandler(Data_Changed);
 				callEvent();

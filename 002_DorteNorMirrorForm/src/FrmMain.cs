@@ -1025,7 +1025,7 @@ namespace DorteNor.Mirror.Form
 
                 // The status shows the schedule message only when Run returns without throwing.
                 Scheduler.Run(execution);
-                SetExecutionState(Constants.ExecutionScheduleMessage(this.mirrorData));
+                SetExecutionState(Constants.ExecutionScheduleMessage(execution.MirrorData));
 			}
 			catch(Exception e)
 			{

@@ -166,7 +166,7 @@ namespace DorteNor.Mirror.Execution
 		/// <summary>
 		/// ミラー設定を取得します。
 		/// </summary>
-		internal MirrorData MirrorData
+		public MirrorData MirrorData
 		{
 			get { return this.mirrorData; }
 		}
