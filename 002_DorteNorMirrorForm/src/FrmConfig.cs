@@ -709,9 +709,10 @@ namespace DorteNor.Mirror.Form {
             if(DialogResult.OK == this.folderBrowser.ShowDialog()){
                 this.txtFromFolder.Text = this.folderBrowser.DirectoryPath;
                 // A browsed folder is stored at once, since the LostFocus path may not run; a
-                // declined change leaves the new text in the box though the stored source is
-                // unchanged.
-                SetFromFolder(this.txtFromFolder.Text);
+                // declined change puts the stored source back in the box.
+                if(!SetFromFolder(this.txtFromFolder.Text)){
+                    this.txtFromFolder.Text = this.config.Target.FromFolder;
+                }
             }
         }
 

@@ -817,6 +817,16 @@ namespace DorteNor.Mirror.Form {
 			} else {
 				// 登録されていなければ、リストに登録
 				folder.Extensions.Add(e.Label, new Extension(e.Label));
+				// 編集でリストから消えた拡張子は、登録からも外す
+				foreach (Extension registered in new System.Collections.ArrayList(folder.Extensions.Values)) {
+					bool listed = registered.ToString().Equals(e.Label);
+					foreach (ListViewItem listItem in this.lstExcludedExtension.Items) {
+						listed |= listItem.Index != e.Item && listItem.Text.Equals(registered.ToString());
+					}
+					if (!listed) {
+						folder.Extensions.Remove(registered.ToString());
+					}
+				}
 			}
 
 			// フォルダのチェック設定を行なう

@@ -403,7 +403,7 @@ namespace DorteNor.Mirror.Form
 			// 
 			// hlpProvider
 			// 
-			this.hlpProvider.HelpNamespace = "D:\\user\\DorteNor\\Mirror\\Help\\help.chm";
+			this.hlpProvider.HelpNamespace = System.IO.Path.Combine(Application.StartupPath, "help.chm");
 			// 
 			// FrmMain
 			// 
@@ -439,9 +439,8 @@ namespace DorteNor.Mirror.Form
 		private void mnuFileOpen_Click(object sender, System.EventArgs e)
 		{
 
-			// While a schedule is running, loading is not done at once. It is queued behind
-			// CompleteExecution and runs only when the scheduler reports Stopped or a run
-			// completes.
+			// While a schedule is running, loading is not done at once. The schedule is stopped,
+			// and loading is queued behind CompleteExecution until the scheduler reports Stopped.
 			if (Scheduler.IsRunning)
 			{
 				if (MessageBox.Show(Constants.ConfirmStopSchedule(), "",
@@ -449,6 +448,7 @@ namespace DorteNor.Mirror.Form
 				{
 					this.process = new Process(CompleteExecution);
 					this.process += new Process(LoadData);
+					StopExecution();
 				}
 			}
 			else
@@ -731,9 +731,13 @@ namespace DorteNor.Mirror.Form
 				ExecutionCompleteEventArgs e)
 		{
 			SetExecutionState(Constants.ExecutionCompleteMessage(sender));
-			// A finished run triggers the same continuation as a stop. For Execute Now this
-			// restores the menus.
-			this.process.Invoke();
+			// A finished one-off run triggers the same continuation as a stop. For Execute Now
+			// this restores the menus. A scheduled run goes on, so its continuation waits for the
+			// stop.
+			if (!Scheduler.IsRunning)
+			{
+				this.process.Invoke();
+			}
 		}
 
 		/// <summary>二回クリック時に実行される</summary>
@@ -875,11 +879,11 @@ namespace DorteNor.Mirror.Form
 				if (!ConfirmSave().Equals(DialogResult.Cancel) &&
 						this.dlgFileOpen.ShowDialog().Equals(DialogResult.OK))
 				{
-					// The list is cleared only after a file is chosen. A failed load afterwards
-					// leaves the list empty.
+					// The list and the file name change only after the chosen file has loaded. A
+					// failed load leaves the data, the list and the file name as they were.
+					this.mirrorData = MirrorXml.LoadData(this.dlgFileOpen.FileName);
 					this.lstMirror.Items.Clear();
 					FileName = this.dlgFileOpen.FileName;
-					this.mirrorData = MirrorXml.LoadData(FileName);
 
 					foreach (Config config in this.mirrorData.Configs.Values)
 					{
