@@ -12,11 +12,11 @@ namespace DorteNor.Mirror.Tests
 	/// </summary>
 	public class FormTests
 	{
-		private static object Call(object form, string method, params object[] args)
+		private static void Call(object form, string method, params object[] args)
 		{
 			try
 			{
-				return form.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
+				form.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
 			}
 			catch (TargetInvocationException e)
 			{
