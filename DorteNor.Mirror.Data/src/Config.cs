@@ -47,9 +47,9 @@ namespace DorteNor.Mirror.Data
 		{
 			this.belongConfigs = (ConfigCollection)args[0];
 			this.target = 
-				new Target((XmlNode)node[Constants.Target]);
+				new Target(node[Constants.Target]);
 			this.option =
-				new Option((XmlNode)node[Constants.Option]);
+				new Option(node[Constants.Option]);
 
 			this.target.Change += new EventHandler(Data_Changed);
 			this.option.Change += new EventHandler(Data_Changed);
@@ -61,14 +61,14 @@ namespace DorteNor.Mirror.Data
 		{
 			get
 			{
-				return ((XmlNode)node.Attributes[Constants.ConfigName]).Value;
+				return node.Attributes[Constants.ConfigName].Value;
 			}
 			// Rekeys the owning collection before the attribute changes, because ReName looks the
 			// entry up by its old name.
 			set
 			{
-				this.belongConfigs.ReName(((XmlNode)node.Attributes[Constants.ConfigName]).Value, value);
-				((XmlNode)node.Attributes[Constants.ConfigName]).Value = value;
+				this.belongConfigs.ReName(node.Attributes[Constants.ConfigName].Value, value);
+				node.Attributes[Constants.ConfigName].Value = value;
 				callEvent();
 			}
 		}

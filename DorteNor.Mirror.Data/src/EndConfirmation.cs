@@ -45,10 +45,10 @@ namespace DorteNor.Mirror.Data
 		{
 			// The stored text must parse as a bool ("True"/"False"); any other value makes
 			// bool.Parse throw.
-			get { return bool.Parse(((XmlNode)node.Attributes[Constants.DoConfirmation]).Value); }
+			get { return bool.Parse(node.Attributes[Constants.DoConfirmation].Value); }
 			set
 			{
-				((XmlNode)node.Attributes[Constants.DoConfirmation]).Value = value.ToString();
+				node.Attributes[Constants.DoConfirmation].Value = value.ToString();
 				callEvent();
 			}
 		}
@@ -58,10 +58,10 @@ namespace DorteNor.Mirror.Data
         /// </summary>
 		public string ConfirmationCase
 		{
-			get { return ((XmlNode)node.Attributes[Constants.ConfirmationCase]).Value; }
+			get { return node.Attributes[Constants.ConfirmationCase].Value; }
 			set
 			{
-				((XmlNode)node.Attributes[Constants.ConfirmationCase]).Value = value;
+				node.Attributes[Constants.ConfirmationCase].Value = value;
 				callEvent();
 			}
 		}
@@ -71,10 +71,10 @@ namespace DorteNor.Mirror.Data
         /// </summary>
 		public string ConfirmationContent
 		{
-			get { return ((XmlNode)node.Attributes[Constants.ConfirmationContent]).Value; }
+			get { return node.Attributes[Constants.ConfirmationContent].Value; }
 			set
 			{
-				((XmlNode)node.Attributes[Constants.ConfirmationContent]).Value = value;
+				node.Attributes[Constants.ConfirmationContent].Value = value;
 				callEvent();
 			}
 		}

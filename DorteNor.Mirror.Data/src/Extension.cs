@@ -42,7 +42,7 @@ namespace DorteNor.Mirror.Data
 		/// </summary>
 		public override string ToString()
 		{
-			return ((XmlNode)node.Attributes[Constants.ExcludedExtension]).Value;
+			return node.Attributes[Constants.ExcludedExtension].Value;
 		}
 		#endregion
 

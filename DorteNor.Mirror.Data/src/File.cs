@@ -59,7 +59,7 @@ namespace DorteNor.Mirror.Data
 		{
 			// The name is read only because it is also the collection key, and no rename path
 			// exists.
-			get { return ((XmlNode)node.Attributes[Constants.FileName]).Value; }
+			get { return node.Attributes[Constants.FileName].Value; }
 		}
 
         /// <summary>
@@ -68,10 +68,10 @@ namespace DorteNor.Mirror.Data
 		public bool Checked
 		{
 			// bool.Parse throws if the attribute holds anything other than "True" or "False".
-			get { return bool.Parse(((XmlNode)node.Attributes[Constants.Checked]).Value); }
+			get { return bool.Parse(node.Attributes[Constants.Checked].Value); }
 			set 
 			{
-				((XmlNode)node.Attributes[Constants.Checked]).Value = value.ToString();
+				node.Attributes[Constants.Checked].Value = value.ToString();
 				callEvent();
 			}
 		}

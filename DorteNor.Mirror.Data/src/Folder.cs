@@ -54,11 +54,11 @@ namespace DorteNor.Mirror.Data
 			this.parentFolder = (Folder)args[0];
 
 			this.folders =
-				new FolderCollection((XmlNode)node[Constants.ExcludedFolders], this);
+				new FolderCollection(node[Constants.ExcludedFolders], this);
 			this.files =
-				new FileCollection((XmlNode)node[Constants.ExcludedFiles], this);
+				new FileCollection(node[Constants.ExcludedFiles], this);
 			this.extensions =
-				new ExtensionCollection((XmlNode)node[Constants.ExcludedExtensions], this);
+				new ExtensionCollection(node[Constants.ExcludedExtensions], this);
 
 			this.folders.Change += new EventHandler(Data_Changed);
 			this.files.Change += new EventHandler(Data_Changed);
@@ -69,15 +69,15 @@ namespace DorteNor.Mirror.Data
 		#region public プロパティ
 		public string FolderName
 		{
-			get { return ((XmlNode)node.Attributes[Constants.FolderName]).Value; }
+			get { return node.Attributes[Constants.FolderName].Value; }
 		}
 
 		public bool Checked
 		{
-			get { return bool.Parse(((XmlNode)node.Attributes[Constants.Checked]).Value); }
+			get { return bool.Parse(node.Attributes[Constants.Checked].Value); }
 			set
 			{
-				((XmlNode)node.Attributes[Constants.Checked]).Value = value.ToString();
+				node.Attributes[Constants.Checked].Value = value.ToString();
 				callEvent();
 			}
 		}

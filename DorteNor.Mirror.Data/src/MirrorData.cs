@@ -29,8 +29,8 @@ namespace DorteNor.Mirror.Data
 		{
 			this.isNew = true;
 
-			this.configs = new ConfigCollection((XmlNode)node[Constants.Configs]);
-			this.schedule = new Schedule((XmlNode)node[Constants.Schedule]);
+			this.configs = new ConfigCollection(node[Constants.Configs]);
+			this.schedule = new Schedule(node[Constants.Schedule]);
 
 			this.configs.Change += new EventHandler(Data_Changed);
             this.schedule.Change += new EventHandler(Data_Changed);

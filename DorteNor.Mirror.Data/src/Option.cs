@@ -29,7 +29,7 @@ namespace DorteNor.Mirror.Data
 		{
 			// Expects an EndConfirmation child element; new Options get one from InitXml.
 			this.endConfirmation = new EndConfirmation(
-				(XmlNode)node[Constants.EndConfirmation]);
+				node[Constants.EndConfirmation]);
 
 			this.endConfirmation.Change += new EventHandler(Data_Changed);
 		}

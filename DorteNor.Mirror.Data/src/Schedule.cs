@@ -39,11 +39,11 @@ namespace DorteNor.Mirror.Data
 		{
 			get 
 			{
-				return ((XmlNode)node.Attributes[Constants.LastDate]).Value;
+				return node.Attributes[Constants.LastDate].Value;
 			}
 			set 
 			{
-				((XmlNode)node.Attributes[Constants.LastDate]).Value = value;
+				node.Attributes[Constants.LastDate].Value = value;
 				callEvent();
 			}
 		}
@@ -55,11 +55,11 @@ namespace DorteNor.Mirror.Data
 		{
 			get
 			{
-				return ((XmlNode)node.Attributes[Constants.NextDate]).Value;
+				return node.Attributes[Constants.NextDate].Value;
 			}
 			set
 			{
-				((XmlNode)node.Attributes[Constants.NextDate]).Value = value;
+				node.Attributes[Constants.NextDate].Value = value;
 				callEvent();
 			}
 		}
@@ -70,11 +70,11 @@ namespace DorteNor.Mirror.Data
 			{
 				// double.Parse follows the current culture, so a value written under another
 				// culture's decimal separator may not parse.
-				return double.Parse(((XmlNode)node.Attributes[Constants.Interval]).Value); 
+				return double.Parse(node.Attributes[Constants.Interval].Value); 
 			}
 			set
 			{
-				((XmlNode)node.Attributes[Constants.Interval]).Value = value.ToString();
+				node.Attributes[Constants.Interval].Value = value.ToString();
 				callEvent();
 			}
 		}

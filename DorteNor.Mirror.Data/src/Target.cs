@@ -38,7 +38,7 @@ namespace DorteNor.Mirror.Data
 			// The root excluded folder has no parent, so when it becomes empty and unchecked it
 			// never removes itself.
 			this.excludedFolder =
-				new Folder((XmlNode)node[Constants.ExcludedFolder], null);
+				new Folder(node[Constants.ExcludedFolder], null);
 
 			this.excludedFolder.Change += new EventHandler(Data_Changed);
 		}
@@ -52,11 +52,11 @@ namespace DorteNor.Mirror.Data
 		{
 			get 
 			{
-				return ((XmlNode)node.Attributes[Constants.FromFolder]).Value;
+				return node.Attributes[Constants.FromFolder].Value;
 			}
 			set
 			{
-				((XmlNode)node.Attributes[Constants.FromFolder]).Value = value;
+				node.Attributes[Constants.FromFolder].Value = value;
 				callEvent();
 			}
 		}
@@ -68,11 +68,11 @@ namespace DorteNor.Mirror.Data
 		{
 			get
 			{
-				return ((XmlNode)node.Attributes[Constants.ToFolder]).Value;
+				return node.Attributes[Constants.ToFolder].Value;
 			}
 			set 
 			{
-				((XmlNode)node.Attributes[Constants.ToFolder]).Value = value;
+				node.Attributes[Constants.ToFolder].Value = value;
 				callEvent();
 			}
 		}

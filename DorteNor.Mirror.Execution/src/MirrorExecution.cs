@@ -64,7 +64,7 @@ namespace DorteNor.Mirror.Execution
 		{
 			// The settings are cloned so schedule updates during a run change this copy, not the
 			// caller's object; callers read the result through MirrorData or the Complete event.
-			this.mirrorData = (MirrorData)mirrorData.Clone();
+			this.mirrorData = mirrorData.Clone();
 			// Attaching no-op handlers means onStateChange and onComplete are never null, so
 			// Execute can raise them without a null check.
 			this.StateChange += new ExecutionStateEventHandler(this_StateChange);

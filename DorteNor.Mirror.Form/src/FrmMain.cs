@@ -779,7 +779,7 @@ namespace DorteNor.Mirror.Form
 			{
 				// Edits are made on a deep copy. The live data is replaced only on OK, so a
 				// cancelled dialog leaves it untouched.
-				MirrorData cloneMirrorData = (MirrorData)this.mirrorData.Clone();
+				MirrorData cloneMirrorData = this.mirrorData.Clone();
 				Config config = cloneMirrorData.Configs[configName];
 	
 				FrmConfig frmConfig = new FrmConfig(cloneMirrorData, config);
@@ -814,7 +814,7 @@ namespace DorteNor.Mirror.Form
 		private void ShowScheduleForm()
 		{
 			// The schedule is edited on a copy, which is kept only when the user confirms with OK.
-			MirrorData cloneMirrorData = (MirrorData)this.mirrorData.Clone();
+			MirrorData cloneMirrorData = this.mirrorData.Clone();
 			FrmSchedule frmSchedule = new FrmSchedule(cloneMirrorData);
 
 			if (frmSchedule.ShowDialog().Equals(DialogResult.OK))
