@@ -260,12 +260,11 @@ namespace DorteNor.Mirror.Execution
 			}
 			Console.WriteLine(fromFolder.GetDirectories().Length);
 
-			DirectoryInfo directory; Folder folder;
+			Folder folder;
 			string path; Process process;
 			// ミラー元フォルダ内のフォルダ処理
-			foreach (DirectoryInfo folderEach in fromFolder.GetDirectories())
+			foreach (DirectoryInfo directory in fromFolder.GetDirectories())
 			{
-				directory = folderEach;
 				// Looking up a child by name is assumed to return null when there is no entry;
 				// AssignProcess depends on that to choose Clone.
 				folder = excludedFolder.Folders[directory.Name];
@@ -274,11 +273,11 @@ namespace DorteNor.Mirror.Execution
 				process(folder, directory, path, logList, indent + 2);
 			}
 			// ミラー元フォルダ内のファイルコピー
-			foreach (FileInfo toFileInfo in fromFolder.GetFiles())
+			foreach (FileInfo fromFileInfo in fromFolder.GetFiles())
 			{
-				if (!excludedFolder.Files.Contains(toFileInfo.Name) && !excludedFolder.Extensions.Contains(toFileInfo.Extension.TrimStart('.')))
+				if (!excludedFolder.Files.Contains(fromFileInfo.Name) && !excludedFolder.Extensions.Contains(fromFileInfo.Extension.TrimStart('.')))
 				{
-					this.CopyFile(toFileInfo, toFolderPath + Path.DirectorySeparatorChar + toFileInfo.Name, logList, indent + 2);
+					this.CopyFile(fromFileInfo, toFolderPath + Path.DirectorySeparatorChar + fromFileInfo.Name, logList, indent + 2);
 				}
 			}
 
