@@ -37,7 +37,7 @@ namespace DorteNor.Mirror.Form
             {
                 // Only this branch sets message and icon, because only ShowConfirmation reads
                 // them.
-                case "rdoConfirmExecution":
+                case Constants.ConfirmExecution:
                     if (logList.HasError)
                     {
                         message = Constants.ExecutionConfirmMessageWithError(config.ConfigName);
@@ -50,7 +50,7 @@ namespace DorteNor.Mirror.Form
                     }
                     callMethodFromShow = ShowConfirmation;
                     break;
-                case "rdoConfirmLog":
+                case Constants.ConfirmLog:
                     callMethodFromShow = ShowLog;
                     break;
             }
@@ -64,13 +64,13 @@ namespace DorteNor.Mirror.Form
         {
             switch (config.Option.EndConfirmation.ConfirmationCase)
             {
-                case "rdoConfirmCaseError":
+                case Constants.ConfirmCaseError:
                     if (logList.HasError == false)
                     {
                         return;
                     }
                     break;
-                case "rdoConfirmCaseMirror":
+                case Constants.ConfirmCaseMirror:
                     if (logList.HasAction == false)
                     {
                         return;

@@ -4,9 +4,8 @@ using System;
 namespace DorteNor.Mirror.Form
 {
     /// <summary>
-    /// Japanese user-facing texts and the radio-button names stored as settings. ConfirmMessage
-    /// compares the confirmation strings as literals rather than through these constants, so a
-    /// renamed value must be changed in both places.
+    /// Japanese user-facing texts and the radio-button names stored as settings. The names must
+    /// stay equal to the radio buttons' names in FrmConfig, which stores them.
     /// </summary>
     class Constants
     {

@@ -480,9 +480,8 @@ namespace DorteNor.Mirror.Form {
         /// </summary>
         private void ValidateConfigName(){
             string configName = this.txtConfigName.Text;
-            // The literal must match the name given to new configurations, so a new one cannot be
-            // saved without renaming.
-            if(configName.Equals("新規設定")){
+            // A new configuration carries this name, so it cannot be saved without renaming.
+            if(configName.Equals(Constants.NewConfig)){
                 throw new Exception(Constants.ErrorConfigNameIsNew());
             }
             // A duplicate is an error only when the name was changed; keeping the current name

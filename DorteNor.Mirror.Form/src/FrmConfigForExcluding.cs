@@ -76,7 +76,7 @@ namespace DorteNor.Mirror.Form {
 				this.treExcludedFolder.SelectedNode = rootNode;
 
 			} else {
-				throw new Exception("ミラー元のフォルダが存在しません。");
+				throw new Exception(Constants.MessageNoFromFolder);
 			}
 		}
 
@@ -512,10 +512,10 @@ namespace DorteNor.Mirror.Form {
 		/// <param name="node"></param>
 		private void TakeMotherMark(TreeNode node) {
 			// ノード画像の指定
-			node.ImageIndex = 0;
-			// Unmarked folders use image 0 normally and image 1 when selected, matching the tree's
-			// SelectedImageIndex of 1.
-			node.SelectedImageIndex = 1;
+			node.ImageIndex = Constants.FolderClosed;
+			// Unmarked folders use the closed image normally and the opened one when selected, as
+			// the tree's own indexes do.
+			node.SelectedImageIndex = Constants.FolderOpened;
 		}
 
 		#region EventHandler
@@ -791,7 +791,7 @@ namespace DorteNor.Mirror.Form {
 			// rejected, while "txt" passes.
 			if (!this.extensionRegex.Match(extension).Success) {
 				// 正規式に一致しないキーワードを入力された場合
-				MessageBox.Show("不正な形式の拡張子です。xxxの形式で編集して下さい。");
+				MessageBox.Show(Constants.MessageInvalidExtension);
 				// 今の行を編集中にして抜ける
 				ListViewItem item = this.lstExcludedExtension.Items[e.Item];
 				// The text is put back and editing restarts, so the invalid or duplicate entry
@@ -807,7 +807,7 @@ namespace DorteNor.Mirror.Form {
 			// 同じ名前のファイルがもう登録されているかチェック
 			if (folder.Extensions.Contains(extension)) {
 				// 登録されている場合は編集をキャンセルしつつメッセージを表示
-				MessageBox.Show("入力された拡張子は既に登録されています。");
+				MessageBox.Show(Constants.MessageDuplicatedExtension);
 				
 				// 今の行を編集中にして抜ける
 				ListViewItem item = this.lstExcludedExtension.Items[e.Item];

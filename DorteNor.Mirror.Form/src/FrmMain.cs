@@ -21,8 +21,6 @@ namespace DorteNor.Mirror.Form
 		private delegate void Process();
 		#endregion 
 		#region フィールド
-		/// <summary>ウイドウタイトル</summary>
-		private static string title = "Mirror";
 		#region コントロール
 		private System.Windows.Forms.ColumnHeader clmName;
 		private System.Windows.Forms.MainMenu mnuMain;
@@ -84,9 +82,9 @@ namespace DorteNor.Mirror.Form
 			// The form starts on an empty data set; the placeholder name below is also the marker
 			// SaveData uses to decide whether overwrite must ask for a path.
 			this.mirrorData = new MirrorData();
-			this.fileName = "新規ミラーデータ";
-			this.Text = FrmMain.title + " - [" + this.fileName + "]";
-			this.frmMessage = new FrmMessage("終了しています。");
+			this.fileName = Constants.NewData;
+			this.Text = Constants.Title + " - [" + this.fileName + "]";
+			this.frmMessage = new FrmMessage(Constants.MessageEnding);
 			// The process field holds what to do once a run or schedule stops. It starts as a
 			// no-op so the Stopped and Complete handlers can always invoke it without a null
 			// check.
@@ -478,16 +476,16 @@ namespace DorteNor.Mirror.Form
 		/// <param name="e">EventArgs</param>
 		private void mnuEditConfigAdd_Click(object sender, System.EventArgs e)
 		{
-			string[] configs = {"新規設定", "", ""};
+			string[] configs = {Constants.NewConfig, "", ""};
 			ListViewItem lvi = new ListViewItem(configs);
 			this.lstMirror.Items.Add(lvi);
 			lvi.Selected = true;
 
 			// The list row and the Config share the fixed placeholder name as their key.
 			// ShowConfigForm removes both again if the dialog is cancelled.
-			this.mirrorData.Configs.Add("新規設定", new Config("新規設定"));
+			this.mirrorData.Configs.Add(Constants.NewConfig, new Config(Constants.NewConfig));
 
-			ShowConfigForm("新規設定");
+			ShowConfigForm(Constants.NewConfig);
 		}
 
 		/// <summary>項目削除を選択</summary>
@@ -500,7 +498,7 @@ namespace DorteNor.Mirror.Form
 
 			if (items.Count <= 0)
 			{
-				MessageBox.Show("削除する項目を選択して下さい。");
+				MessageBox.Show(Constants.MessageConfigIsNotSelectedForRemove);
 				return;
 			}
 
@@ -520,7 +518,7 @@ namespace DorteNor.Mirror.Form
 
 			if (items.Count <= 0)
 			{
-				MessageBox.Show("編集する項目を選択して下さい。");
+				MessageBox.Show(Constants.MessageConfigIsNotSelectedForEdit);
 				return;
 			}
 
@@ -557,13 +555,13 @@ namespace DorteNor.Mirror.Form
 				}
 				else
 				{
-					MessageBox.Show("設定データを作成して下さい。");
+					MessageBox.Show(Constants.MessageNoConfig);
 				}
 			}
 			catch (Exception ex)
 			{
 				MessageBox.Show(ex.Message);
-				SetExecutionState("処理は中断されました。");
+				SetExecutionState(Constants.MessageStoppedByException);
 				CompleteExecution();
 			}
 		}
@@ -604,7 +602,7 @@ namespace DorteNor.Mirror.Form
 			}
 			else
 			{
-				MessageBox.Show("設定データを作成して下さい。");
+				MessageBox.Show(Constants.MessageNoConfig);
 			}
 		}
 
@@ -687,7 +685,7 @@ namespace DorteNor.Mirror.Form
 		private void Scheduler_StoppedByException(Exception sender, EventArgs e)
 		{
 			MessageBox.Show(sender.Message);
-			SetExecutionState("処理は中断されました。");
+			SetExecutionState(Constants.MessageStoppedByException);
 			CompleteExecution();
 		}
 
@@ -762,7 +760,7 @@ namespace DorteNor.Mirror.Form
 			set
 			{
 				this.fileName = value;
-				this.Text = FrmMain.title + " - [" + this.fileName + "]";
+				this.Text = Constants.Title + " - [" + this.fileName + "]";
 			}
 			get
 			{
@@ -797,7 +795,7 @@ namespace DorteNor.Mirror.Form
 					selectedLvi.SubItems[1].Text = config.Target.FromFolder;
 					selectedLvi.SubItems[2].Text = config.Target.ToFolder;
 				}
-				else if(configName.Equals("新規設定"))
+				else if(configName.Equals(Constants.NewConfig))
 				{
 					this.mirrorData.Configs.Remove(configName);
 					this.lstMirror.Items.Remove(selectedLvi);
@@ -841,7 +839,7 @@ namespace DorteNor.Mirror.Form
 				{
 					// Overwrite acts like Save As while the file still has its placeholder name,
 					// because no path exists yet.
-					if (fileName.Equals("新規ミラーデータ"))
+					if (fileName.Equals(Constants.NewData))
 					{
 						if (!this.dlgFileSave.ShowDialog().Equals(DialogResult.OK))
 						{
@@ -920,7 +918,7 @@ namespace DorteNor.Mirror.Form
 					this.process = new Process(Application.Exit);
 					// A fresh wait form is created because the one from the constructor may
 					// already have been shown and closed.
-					this.frmMessage = new FrmMessage("終了しています。");
+					this.frmMessage = new FrmMessage(Constants.MessageEnding);
 					Scheduler.Stop();
 				}
 				else
