@@ -94,9 +94,9 @@ namespace DorteNor.Mirror.Data
 		}
 		#endregion
 
-		protected override string GetType()
+		protected override string GetElementName()
 		{
-			return "Config";
+			return Constants.Config;
 		}
 	}
 

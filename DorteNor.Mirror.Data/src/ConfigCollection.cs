@@ -43,9 +43,9 @@ namespace DorteNor.Mirror.Data
 			get { return (Config)base[name]; }
 		}
 
-		protected override string GetType()
+		protected override string GetElementName()
 		{
-			return "Configs";
+			return Constants.Configs;
 		}
 	}
 }

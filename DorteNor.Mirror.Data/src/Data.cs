@@ -32,14 +32,14 @@ namespace DorteNor.Mirror.Data
 		protected Data(object[] args) : this(args, new object[] { }) { }
 
 		/// <summary>
-		/// Builds a fresh element named by GetType, fills it through InitXml(args1), then binds
-		/// fields through Init(args2). Change events stay off until Resume, so setters called
-		/// during setup raise nothing.
+		/// Builds a fresh element named by GetElementName, fills it through InitXml(args1), then
+		/// binds fields through Init(args2). Change events stay off until Resume, so setters
+		/// called during setup raise nothing.
 		/// </summary>
 		protected Data(object[] args1, object[] args2) 
 		{
 			this.Suspend();
-			this.node = Data.rootDoc.CreateElement(this.GetType());
+			this.node = Data.rootDoc.CreateElement(this.GetElementName());
 			this.InitXml(args1);
 			this.Init(args2);
 			this.Resume();
@@ -131,7 +131,7 @@ namespace DorteNor.Mirror.Data
 		/// The element name used for new nodes. It must match the Constants name the parent looks
 		/// up, or reloading finds no node.
 		/// </summary>
-		protected virtual string GetType()
+		protected virtual string GetElementName()
 		{
 			return "";
 		}

@@ -80,9 +80,9 @@ namespace DorteNor.Mirror.Data
 		}
 		#endregion
 
-		protected override string GetType()
+		protected override string GetElementName()
 		{
-			return "EndConfirmation";
+			return Constants.EndConfirmation;
 		}
 	}
 }

@@ -46,9 +46,9 @@ namespace DorteNor.Mirror.Data
 		}
 		#endregion
 
-		protected override string GetType()
+		protected override string GetElementName()
 		{
-			return "ExcludedExtension";
+			return Constants.ExcludedExtension;
 		}
 	}
 }

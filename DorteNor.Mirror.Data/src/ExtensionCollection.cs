@@ -44,9 +44,9 @@ namespace DorteNor.Mirror.Data
 		}
 		#endregion
 
-		protected override string GetType()
+		protected override string GetElementName()
 		{
-			return "ExcludedExtensions";
+			return Constants.ExcludedExtensions;
 		}
 
 		#region Set Add

@@ -77,9 +77,9 @@ namespace DorteNor.Mirror.Data
 		}
 		#endregion
 
-		protected override string GetType()
+		protected override string GetElementName()
 		{
-			return "ExcludedFile";
+			return Constants.ExcludedFile;
 		}
 
 		public Folder ParentFolder

@@ -38,9 +38,9 @@ namespace DorteNor.Mirror.Data
 		}
 		#endregion
 
-		protected override string GetType()
+		protected override string GetElementName()
 		{
-			return "ExcludedFiles";
+			return Constants.ExcludedFiles;
 		}
 
 		#region Set Add

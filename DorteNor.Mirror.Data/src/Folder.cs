@@ -111,9 +111,9 @@ namespace DorteNor.Mirror.Data
 		}
 		#endregion
 
-		protected override string GetType()
+		protected override string GetElementName()
 		{
-			return "ExcludedFolder";
+			return Constants.ExcludedFolder;
 		}
 
 		public Folder ParentFolder

@@ -37,9 +37,9 @@ namespace DorteNor.Mirror.Data
 		}
 		#endregion
 
-		protected override string GetType()
+		protected override string GetElementName()
 		{
-			return "ExcludedFolders";
+			return Constants.ExcludedFolders;
 		}
 
 		#region Set

@@ -73,9 +73,9 @@ namespace DorteNor.Mirror.Data
 		}
 		#endregion
 
-		protected override string GetType()
+		protected override string GetElementName()
 		{
-			return "MirrorData";
+			return Constants.MirrorData;
 		}
 
 		/// <summary>

@@ -43,9 +43,9 @@ namespace DorteNor.Mirror.Data
 		#endregion
 
 
-		protected override string GetType()
+		protected override string GetElementName()
 		{
-			return "Option";
+			return Constants.Option;
 		}
 	}
 

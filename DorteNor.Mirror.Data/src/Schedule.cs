@@ -79,9 +79,9 @@ namespace DorteNor.Mirror.Data
 			}
 		}
 
-		protected override string GetType()
+		protected override string GetElementName()
 		{
-			return "Schedule";
+			return Constants.Schedule;
 		}
 		#endregion
 

@@ -96,9 +96,9 @@ namespace DorteNor.Mirror.Data
 		}
 		#endregion
 
-		protected override string GetType()
+		protected override string GetElementName()
 		{
-			return "Target";
+			return Constants.Target;
 		}
 	}
 }
