@@ -7,10 +7,6 @@ namespace DorteNor.Mirror.Logging
 	{
 		// 動作
 		internal const string CopyOperation		= "複写";
-		/// <summary>
-		/// These duplicate the labels set in LogOperation, so a label changed in one place must
-		/// also change here.
-		/// </summary>
 		internal const string MakeOperation		= "作成";
 		internal const string RemoveOperation	= "削除";
 		internal const string NoneOperation		= "維持";

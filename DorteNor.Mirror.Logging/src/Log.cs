@@ -144,22 +144,22 @@ namespace DorteNor.Mirror.Logging
 		/// <summary>
 		/// ファイルの複写
 		/// </summary>
-		public static readonly LogOperation Copy = new LogOperation("複写");
+		public static readonly LogOperation Copy = new LogOperation(Constants.CopyOperation);
 
 		/// <summary>
 		/// フォルダーの作成
 		/// </summary>
-		public static readonly LogOperation Make = new LogOperation("作成");
+		public static readonly LogOperation Make = new LogOperation(Constants.MakeOperation);
 
 		/// <summary>
 		/// ファイルとフォルダーの削除
 		/// </summary>
-		public static readonly LogOperation Remove = new LogOperation("削除");
+		public static readonly LogOperation Remove = new LogOperation(Constants.RemoveOperation);
 
 		/// <summary>
 		/// なし
 		/// </summary>
-		public static readonly LogOperation None = new LogOperation("維持");
+		public static readonly LogOperation None = new LogOperation(Constants.NoneOperation);
 
 		#endregion
 
