@@ -105,9 +105,9 @@ namespace DorteNor.Mirror.Execution
 		/// <summary>
 		/// 例外が発生して停止した際に呼び出される
 		/// </summary>
-		/// <param name="sender">例外クラス</param>
+		/// <param name="exc">例外クラス</param>
 		/// <param name="e">イベント引数</param>
-		private static void Scheduler_StoppedByException(System.Exception sender, EventArgs e)
+		private static void Scheduler_StoppedByException(System.Exception exc, EventArgs e)
 		{
 			return;
 		}

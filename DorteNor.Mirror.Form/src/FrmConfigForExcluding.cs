@@ -652,10 +652,10 @@ namespace DorteNor.Mirror.Form {
 			// empty.
 			if (!folder.Checked) {
 				try {
-					string str = e.Node.FullPath;
-					this.stbPath.Text = str;
+					string path = e.Node.FullPath;
+					this.stbPath.Text = path;
 
-					DirectoryInfo info = new DirectoryInfo(str);
+					DirectoryInfo info = new DirectoryInfo(path);
 					if (info.Exists) {
 						FileInfo[] fileInfos = info.GetFiles();
 						// 登録済のファイルを読み込んだ際に、

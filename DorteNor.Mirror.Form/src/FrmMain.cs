@@ -680,11 +680,11 @@ namespace DorteNor.Mirror.Form
 		}
 
 		/// <summary>スケジュールの例外時に呼出される</summary>
-		/// <param name="sender">Exception</param>
+		/// <param name="exc">Exception</param>
 		/// <param name="e">EventArgs</param>
-		private void Scheduler_StoppedByException(Exception sender, EventArgs e)
+		private void Scheduler_StoppedByException(Exception exc, EventArgs e)
 		{
-			MessageBox.Show(sender.Message);
+			MessageBox.Show(exc.Message);
 			SetExecutionState(Constants.MessageStoppedByException);
 			CompleteExecution();
 		}
